@@ -7,6 +7,7 @@ need=""
 command -v mono >/dev/null || need="mono-complete"
 command -v xvfb-run >/dev/null || need="$need xvfb xauth"
 command -v gcc >/dev/null || need="$need gcc"
+fc-list 2>/dev/null | grep -qi wqy || need="$need fonts-wqy-microhei"
 if [ -n "$need" ]; then
     apt-get update
     DEBIAN_FRONTEND=noninteractive apt-get install -y --no-install-recommends $need

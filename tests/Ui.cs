@@ -120,7 +120,7 @@ namespace BondTrade.Tests
 
         public static List<T> Rows<T>(Control panel)
         {
-            return ((IEnumerable<T>)All<OGridView>(panel).First().DataSource).ToList();
+            return All<OGridView>(panel).Select(grid => grid.DataSource).OfType<IEnumerable<T>>().First().ToList();
         }
     }
 

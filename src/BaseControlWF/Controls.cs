@@ -114,6 +114,12 @@ namespace BRITEREX.BaseControlWF
             e.Column.Visible = e.Column.HeaderText != e.Column.DataPropertyName;
         }
 
+        protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
+        {
+            base.OnDataBindingComplete(e);
+            AutoResizeColumns();
+        }
+
         /// <summary>
         /// The row under the cursor, or null.
         /// </summary>
