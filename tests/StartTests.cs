@@ -112,7 +112,7 @@ namespace BondTrade.Tests
                 Ui.Answer(Ui.Click("确定"));
                 presenter.UpdateInsNewFlags(new List<int> { 9999 }, true);
                 Ui.PumpUntil(() => Ui.Seen.Count == 1);
-                Assert.Equal("公募债券交易|指令9999不存在|326", Ui.Seen[0]);
+                Assert.Equal("公募债券交易|326|指令9999不存在", Ui.Seen[0]);
             }
         }
     }

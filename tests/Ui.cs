@@ -62,7 +62,7 @@ namespace BondTrade.Tests
                 var dialog = Application.OpenForms.OfType<ODialog>().LastOrDefault(f => f.Visible && f.Tag == null);
                 if (dialog == null) return;
                 dialog.Tag = "answered";
-                Seen.Add(dialog.Text + "|" + string.Join("|", All<Control>(dialog).Where(c => c is Label || c is TextBox).Select(c => c.Text)));
+                Seen.Add(dialog.Text + "|" + string.Join("|", All<Control>(dialog).Where(c => c is Label || c is TextBox).OrderBy(c => c is TextBox).Select(c => c.Text)));
                 if (answers.Count > 0) answers.Dequeue()(dialog);
                 else
                 {

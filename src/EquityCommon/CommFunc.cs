@@ -81,7 +81,7 @@ namespace BRITEREX.EquityCommon
             double price, double entrustNum, double entrustAmount, BondCacheType cacheType)
         {
             var stock = bizEntity ?? GContext.Get<IClientCacheReader>().Stock.GetPK(stockCode, marketNo);
-            return quantity * (price + (double)(stock == null ? 0 : stock.Interest));
+            return (double)(quantity * ((decimal)price + (stock == null ? 0 : stock.Interest)));
         }
     }
 }
