@@ -925,7 +925,7 @@ namespace BRITEREX.Menu.Trade.BondInsTrade
                         this.allEntrustTreePanel.SpotMenuIdList = "40111901,40110101";
                         this.allEntrustTreePanel.Status = "";
                         this.allEntrustTreePanel.StatusFilter = BRITEREX.BizControl.Bond.EntustStatusFilter.无筛选;
-                        this.allEntrustTreePanel.StrategyFilter = BRITEREX.BizControl.Bond.StrategyFilter.普通委托;
+                        this.allEntrustTreePanel.StrategyFilter = _param.IsShowEntrustAlgo ? StrategyFilter.策略委托 : StrategyFilter.普通委托;
                         this.allEntrustTreePanel.SumMode = BRITEREX.BizControl.Bond.EntrustSumMode.股数金额;
                         this.allEntrustTreePanel.TabIndex = 2;
                         this.allEntrustTreePanel.TreeListName = "";
@@ -1011,7 +1011,7 @@ namespace BRITEREX.Menu.Trade.BondInsTrade
                     _allEntrustTreePanel.DoubleCancelOrder = _param.DoubleCancelOrder;
                     // The current settings are applied again on every reselection, because they
                     // may have changed in the settings dialog since the panel was built.
-                    _allEntrustTreePanel.StrategyFilter = _param.IsShowEntrustAlgo ? StrategyFilter.策略委托 : StrategyFilter.普通委托;
+                    _allEntrustTreePanel.StrategyFilter = _param.IsShowPendingAlgo ? StrategyFilter.策略委托 : StrategyFilter.普通委托;
                     _allEntrustTreePanel.RefreshData();
                 }
             }

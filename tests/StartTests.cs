@@ -51,7 +51,7 @@ namespace BondTrade.Tests
         [Fact]
         public void LicenceGateHidesTheTabSilentlyWithTheShippedData()
         {
-            Ui.Seen.Clear();
+            Ui.Reset();
             Program.Setup();
             using (var window = new MainWindow())
             {
@@ -68,7 +68,7 @@ namespace BondTrade.Tests
         {
             Program.Setup().SysParams.Single(p => p.Name == "BulkBondTradeSZ").Value = "1";
             new ComSpotParamConfig { DoubleCancelOrder = false }.Save(new ComSpotParamConfig { DoubleCancelOrder = false }, "102");
-            Ui.Seen.Clear();
+            Ui.Reset();
             Ui.Answer(Ui.Click("确定"));
             using (var window = new MainWindow())
             {

@@ -27,6 +27,15 @@ namespace BondTrade.Tests
         /// <summary>Title and texts of each dialog shown, in order.</summary>
         public static readonly List<string> Seen = new List<string>();
 
+        /// <summary>
+        /// Forgets the dialogs seen and any answer a failed test left.
+        /// </summary>
+        public static void Reset()
+        {
+            Seen.Clear();
+            answers.Clear();
+        }
+
         public static void Pump(int milliseconds = 150)
         {
             var end = DateTime.Now.AddMilliseconds(milliseconds);
@@ -134,15 +143,16 @@ namespace BondTrade.Tests
         public readonly Form Form = new Form { Width = 1200, Height = 760 };
         public readonly BondInsTradeView View;
 
-        public ViewHost(bool clearSettings = true)
+        /// <param name="handOver">hand over the menu's remembered settings (key 102) after the view's own Load</param>
+        public ViewHost(bool clearSettings = true, bool handOver = true)
         {
             if (clearSettings && Directory.Exists(ComSpotParamConfig.Folder)) Directory.Delete(ComSpotParamConfig.Folder, true);
-            Ui.Seen.Clear();
+            Ui.Reset();
             Server = Program.Setup();
             View = new BondInsTradeView { Dock = DockStyle.Fill };
             Form.Controls.Add(View);
             Form.Show();
-            View.SetParam(new ComSpotParamConfig().Read("102"));
+            if (handOver) View.SetParam(new ComSpotParamConfig().Read("102"));
             Ui.Pump();
         }
 
