@@ -34,6 +34,7 @@ namespace BondTrade.Tests
         [Fact]
         public void StartOpensTheMenuWhichRegistersAndF5RefreshesIt()
         {
+            Ui.Reset();
             Program.Setup();
             using (var window = new MainWindow())
             {

@@ -22,18 +22,20 @@ namespace BondTrade.Tests
     public static class Ui
     {
         private static readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
-        private static System.Windows.Forms.Timer watcher;
+        [ThreadStatic] private static System.Windows.Forms.Timer watcher;
 
         /// <summary>Title and texts of each dialog shown, in order.</summary>
         public static readonly List<string> Seen = new List<string>();
 
         /// <summary>
-        /// Forgets the dialogs seen and any answer a failed test left.
+        /// Forgets the dialogs seen and any answer a failed test left; from now on a dialog nobody
+        /// answers is cancelled.
         /// </summary>
         public static void Reset()
         {
             Seen.Clear();
             answers.Clear();
+            Answer();
         }
 
         public static void Pump(int milliseconds = 150)
