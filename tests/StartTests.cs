@@ -59,7 +59,7 @@ namespace BondTrade.Tests
                 window.Show();
                 Ui.Pump();
                 var tabs = Ui.Field<BRITEREX.BaseControlWF.ODevTabControl>(window.TradeMenu, "tabBondIns");
-                Assert.Equal(0, tabs.TabPages.Count);
+                Assert.Empty(tabs.TabPages);
                 Assert.Empty(Ui.Seen);
             }
         }
