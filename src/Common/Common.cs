@@ -10,10 +10,7 @@ namespace BRITEREX.Common
     {
         public OException(string message, Exception inner, bool isWarning) : base(message, inner)
         {
-            IsWarning = isWarning;
         }
-
-        public bool IsWarning { get; private set; }
     }
 
     public static class FormHelper
