@@ -70,12 +70,20 @@ namespace BondTrade.Tests
             Program.Setup().SysParams.Single(p => p.Name == "BulkBondTradeSZ").Value = "1";
             new ComSpotParamConfig { DoubleCancelOrder = false }.Save(new ComSpotParamConfig { DoubleCancelOrder = false }, "102");
             Ui.Reset();
-            Ui.Answer(Ui.Click("确定"));
+            int needed = 0, height = 0;
+            Ui.Answer(dialog =>
+            {
+                var label = Ui.All<Label>(dialog).Single();
+                needed = TextRenderer.MeasureText(label.Text, label.Font, new System.Drawing.Size(label.ClientSize.Width - label.Padding.Horizontal, 0), TextFormatFlags.WordBreak).Height + label.Padding.Vertical;
+                height = label.ClientSize.Height;
+                Ui.Click("确定")(dialog);
+            });
             using (var window = new MainWindow())
             {
                 window.Show();
                 Ui.PumpUntil(() => Ui.Seen.Count == 1);
                 Assert.Equal("提示|12\n72\n", Ui.Seen[0].Replace("\r", ""));
+                Assert.True(needed <= height, needed + " > " + height);
                 var view = Ui.Field<BondInsTradeView>(window.TradeMenu, "localBondInsTradeView");
                 Assert.NotNull(view);
                 var param = Ui.Field<ComSpotParamConfig>(window.TradeMenu, "_param");
