@@ -95,7 +95,7 @@ namespace BRITEREX.BaseControlWF
         {
             using (var dialog = new ODialog(title) { TopMost = topMost })
             {
-                var label = dialog.AddContent(new Label { Text = message, Dock = DockStyle.Top, AutoSize = false, Height = 40, Padding = new Padding(8) });
+                var label = dialog.AddContent(new Label { Text = message, Dock = DockStyle.Top, AutoSize = false, Padding = new Padding(8) });
                 label.Height = Math.Max(40, TextRenderer.MeasureText(message, label.Font, new Size(dialog.ClientSize.Width - label.Padding.Horizontal, 0), TextFormatFlags.WordBreak).Height + label.Padding.Vertical);
                 if (!string.IsNullOrEmpty(detail))
                     dialog.AddContent(new TextBox { Text = detail, Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Vertical });
