@@ -423,10 +423,10 @@ namespace BRITEREX.Menu.Trade.BondInsTrade
                 switch (this.orderTradePanel1.ComSpotParam.EntrustSellDefaultPrice)
                 {
                     case ComPriceTypeParam.五档价1:
-                        priceValue = PriceValue.AskA1;
+                        priceValue = PriceValue.BidA1;
                         break;
                     case ComPriceTypeParam.一档价1:
-                        priceValue = PriceValue.Ask1;
+                        priceValue = PriceValue.Bid1;
                         break;
                     case ComPriceTypeParam.最新价1:
                         priceValue = PriceValue.Last;

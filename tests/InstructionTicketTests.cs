@@ -61,9 +61,9 @@ namespace BondTrade.Tests
                 var param = host.Ticket.ComSpotParam;
                 var cases = new[]
                 {
-                    (ComPriceTypeParam.一档价1, ComPriceTypeParam.五档价1, 101.260m, 102.300m),
+                    (ComPriceTypeParam.一档价1, ComPriceTypeParam.五档价1, 101.260m, 101.900m),
                     (ComPriceTypeParam.五档价1, ComPriceTypeParam.最新价1, 101.400m, 102.100m),
-                    (ComPriceTypeParam.最新价1, ComPriceTypeParam.一档价1, 101.250m, 102.120m)
+                    (ComPriceTypeParam.最新价1, ComPriceTypeParam.一档价1, 101.250m, 102.080m)
                 };
                 foreach (var (buySetting, sellSetting, buyPrice, sellPrice) in cases)
                 {

@@ -6,7 +6,7 @@ namespace BRITEREX.BizControl.Bond
 {
     public enum OrderType { 限价单, 市价单 }
 
-    public enum PriceValue { AskA1, Ask1, Last }
+    public enum PriceValue { AskA1, Ask1, BidA1, Bid1, Last }
 
     public enum TriggerRuleSource { Modify }
 

@@ -267,8 +267,8 @@ namespace BRITEREX.BizControl.Bond
             Select<EntrustDirection>(cmbDirection, d => d.EntrustDirectionId == args.EntrustDirectID);
             txtCode.Text = args.StockCode;
             var quote = OrderInput.Quotation;
-            var asks = quote == null ? null : Quote.Levels(quote.Asks);
-            txtPrice.Text = quote == null ? "" : (priceValue == PriceValue.Last ? quote.LastPrice : asks[priceValue == PriceValue.Ask1 ? 0 : asks.Count - 1].Key).ToString();
+            var levels = quote == null ? null : Quote.Levels(priceValue == PriceValue.BidA1 || priceValue == PriceValue.Bid1 ? quote.Bids : quote.Asks);
+            txtPrice.Text = quote == null ? "" : (priceValue == PriceValue.Last ? quote.LastPrice : levels[priceValue == PriceValue.Ask1 || priceValue == PriceValue.Bid1 ? 0 : levels.Count - 1].Key).ToString();
             txtNum.Text = args.RemainAmount.ToString();
             InsRemainAmount = args.RemainAmount;
             OrderInput.InsId = args.InsId;
