@@ -124,7 +124,7 @@ namespace BRITEREX.Menu.Trade.BondInsTrade
 
             this.spotInsComboTreePanel1.NormalEntrust += new SpotInsComboTreePanel.NormalEntrustEventHandler(positionPanel1_PositionRowDoubleClick);
             // The order panel first gets the default settings object. It receives the saved
-            // settings only when SetParam or SetParamConfig runs later.
+            // settings once they are read below.
             orderTradePanel1.ComSpotParam = this._param;
             orderTradePanel1.isStockTarget = true;
             orderTradePanel1.AssetChange += new OrderTradePanel.DataChangeClickEventHandler(orderPanel1_AssetChange);
@@ -150,6 +150,7 @@ namespace BRITEREX.Menu.Trade.BondInsTrade
 
             //加载交易参数
             _param = this._param.Read("ComSpotParam");
+            SetParamConfig(this._param);
             SetPanelDisplay(this._param);
         }
 

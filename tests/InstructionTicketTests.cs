@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using BRITEREX.BizControl.Bond;
@@ -74,6 +75,16 @@ namespace BondTrade.Tests
                     Ui.DoubleClickRow<Instruction>(list, i => i.InsId == 1002);
                     Assert.Equal(sellPrice, host.Ticket.OrderInput.EntrustPrice);
                 }
+            }
+
+            // The view's own saved settings reach the ticket before any order or settings dialog.
+            if (Directory.Exists(ComSpotParamConfig.Folder)) Directory.Delete(ComSpotParamConfig.Folder, true);
+            var saved = new ComSpotParamConfig { EntrustSellDefaultPrice = ComPriceTypeParam.最新价1 };
+            saved.Save(saved, "ComSpotParam");
+            using (var host = new ViewHost(clearSettings: false, handOver: false))
+            {
+                Ui.DoubleClickRow<Instruction>(host.Part<SpotInsComboTreePanel>("spotInsComboTreePanel1"), i => i.InsId == 1002);
+                Assert.Equal(102.100m, host.Ticket.OrderInput.EntrustPrice);
             }
         }
 
