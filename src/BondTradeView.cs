@@ -276,8 +276,8 @@ namespace BRITEREX.Menu.Trade.BondInsTrade
                     {
                         // Only the first entrust detail's RiskWarningFlag decides whether the
                         // whole order goes through rule confirmation.
-                        EntrustResultDetail j = result.JyOexchangebizEntrustdetail[0];
-                        if (j.RiskWarningFlag == '1')//触规则
+                        EntrustResultDetail firstDetail = result.JyOexchangebizEntrustdetail[0];
+                        if (firstDetail.RiskWarningFlag == '1')//触规则
                         {
                             List<RuleInfo> ruleInfoList = new List<RuleInfo>();
 
@@ -320,9 +320,9 @@ namespace BRITEREX.Menu.Trade.BondInsTrade
 
                             // Returns true only when the user accepts the triggered rules; false
                             // ends the order with an empty result and no dialog.
-                            bool ddd = RuleJudge.Judge(ruleInfoList, 1, Param.RiskControlDefaultCal == RiskControlOrderParam.默认计算勾选, TriggerRuleSource.Modify, localForm, Param.RiskDefaultPosition == RiskCursorParam.专项持仓
+                            bool rulesAccepted = RuleJudge.Judge(ruleInfoList, 1, Param.RiskControlDefaultCal == RiskControlOrderParam.默认计算勾选, TriggerRuleSource.Modify, localForm, Param.RiskDefaultPosition == RiskCursorParam.专项持仓
                                                     , Resources.TextLookup.ol99ukmDA(268), Resources.TextLookup.ol99ukmDA(276), Resources.TextLookup.ol99ukmDA(284), "");
-                            if (ddd)//校验成功则发二次下单
+                            if (rulesAccepted)//校验成功则发二次下单
                             {
                                 // The second submission resends the same input unchanged, so
                                 // anything the rule dialog changed does not reach this call.
@@ -447,34 +447,34 @@ namespace BRITEREX.Menu.Trade.BondInsTrade
             List<EntrustResultForm> source = new List<EntrustResultForm>();
             for (int orderIndex = 0; orderIndex < result.JyOexchangebizEntrustdetail.Count; orderIndex++)
             {
-                EntrustResultForm param = new EntrustResultForm();
+                EntrustResultForm resultRow = new EntrustResultForm();
                 // Market, type, fund, asset, combi and direction are parsed from the input
                 // strings; a non-numeric value throws FormatException.
-                param.MarkerNo = Convert.ToInt32(orderInput.MarketNo);
-                param.StockType = Convert.ToInt32(orderInput.StockTypeId);
+                resultRow.MarkerNo = Convert.ToInt32(orderInput.MarketNo);
+                resultRow.StockType = Convert.ToInt32(orderInput.StockTypeId);
                 // The price type shown is always '0', whatever orderInput.PriceType holds.
-                param.PriceType = '0';
-                param.FundID = Convert.ToInt32(orderInput.FundNo);
-                param.AssetID = Convert.ToInt32(orderInput.AssetNo);
-                param.CombiID = Convert.ToInt32(orderInput.CombiId);
-                param.ReportCode = orderInput.StockCode;
-                param.EntrustDirection = Convert.ToInt32(orderInput.EntrusDirect);
-                param.Price = Convert.ToDouble(orderInput.EntrustPrice);
-                param.ErrorNo = result.JyOexchangebizEntrustdetail[orderIndex].ErrorNo;
-                param.ErrorInfo = result.JyOexchangebizEntrustdetail[orderIndex].ErrorInfo;
-                param.Value = result.JyOexchangebizEntrustdetail[orderIndex].EntrustAmount;
+                resultRow.PriceType = '0';
+                resultRow.FundID = Convert.ToInt32(orderInput.FundNo);
+                resultRow.AssetID = Convert.ToInt32(orderInput.AssetNo);
+                resultRow.CombiID = Convert.ToInt32(orderInput.CombiId);
+                resultRow.ReportCode = orderInput.StockCode;
+                resultRow.EntrustDirection = Convert.ToInt32(orderInput.EntrusDirect);
+                resultRow.Price = Convert.ToDouble(orderInput.EntrustPrice);
+                resultRow.ErrorNo = result.JyOexchangebizEntrustdetail[orderIndex].ErrorNo;
+                resultRow.ErrorInfo = result.JyOexchangebizEntrustdetail[orderIndex].ErrorInfo;
+                resultRow.Value = result.JyOexchangebizEntrustdetail[orderIndex].EntrustAmount;
                 // Directions "30" and "31" show an amount of 0 instead of a calculated balance.
                 if (orderInput.EntrusDirect == "30" || orderInput.EntrusDirect == "31")
                 {
-                    param.Amount = 0;
+                    resultRow.Amount = 0;
                 }
                 else
                 {
-                    param.Amount = CommFunc.GetCalculateBalance(orderInput.BizEntity, orderInput.Quotation, orderInput.StockCode, Convert.ToInt32(orderInput.MarketNo), orderInput.PriceType, param.Value,
+                    resultRow.Amount = CommFunc.GetCalculateBalance(orderInput.BizEntity, orderInput.Quotation, orderInput.StockCode, Convert.ToInt32(orderInput.MarketNo), orderInput.PriceType, resultRow.Value,
                         Convert.ToDouble(orderInput.EntrustPrice), Convert.ToDouble(orderInput.EntrustNum), Convert.ToDouble(orderInput.EntrustAmount), BondCacheType.New);
                 }
-                param.Id = result.JyOexchangebizEntrustdetail[orderIndex].EntrustSerialNo;
-                source.Add(param);
+                resultRow.Id = result.JyOexchangebizEntrustdetail[orderIndex].EntrustSerialNo;
+                source.Add(resultRow);
             }
             EntrustResultForm.Show(localForm, source, true);
             // The "do not remind again" choice is stored only when every row succeeded, so a
