@@ -111,7 +111,7 @@ namespace BRITEREX.Menu.Trade.BondInsTrade
         /// before the order panel events fire. Default values are set before the saved settings are
         /// read, and the tab strip is built from those saved settings.
         /// </summary>
-        private void BondTradeView_Load(object sender, EventArgs e)
+        private void BondInsTradeView_Load(object sender, EventArgs e)
         {
             if (FormHelper.IsDesignMode())
                 return;
@@ -165,9 +165,9 @@ namespace BRITEREX.Menu.Trade.BondInsTrade
         }
 
 
-        private void dealDeclareQuotePanel_CacheViewRefresh(object sender, QuoteQueryParam _param)
+        private void dealDeclareQuotePanel_CacheViewRefresh(object sender, QuoteQueryParam queryParam)
         {
-            this.dealDeclareQuotePanel.CacheViewRefresh(_param);
+            this.dealDeclareQuotePanel.CacheViewRefresh(queryParam);
         }
 
         private void dealDeclareQuotePanel_QuoteDoubleClick(object sender, DealQuoteViewEntiy args)
@@ -1627,7 +1627,7 @@ namespace BRITEREX.Menu.Trade.BondInsTrade
             this.Controls.Add(this.oSplitContainer1);
             this.Name = "OrderTradePanel5";
             this.Size = new System.Drawing.Size(1131, 654);
-            this.Load += new System.EventHandler(this.BondTradeView_Load);
+            this.Load += new System.EventHandler(this.BondInsTradeView_Load);
             this.tpPending.ResumeLayout(false);
             this.tpFixedInfo.ResumeLayout(false);
             this.tpIssuerFixedInfo.ResumeLayout(false);

@@ -23,7 +23,7 @@ namespace BRITEREX.BizControl.Bond
         public delegate void StockCodeResetEventHandler();
         public delegate void InterestChangedEventHandler(OrderIn insOrder, double interest);
         public delegate void PriceChangedEventHandler(OrderIn insOrder);
-        public delegate void DealDeclareQuoteFilterEventHandler(object sender, QuoteQueryParam _param);
+        public delegate void DealDeclareQuoteFilterEventHandler(object sender, QuoteQueryParam queryParam);
 
         private readonly TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Top, ColumnCount = 2, AutoSize = true };
         private readonly ComboBox cmbFund = NewCombo(), cmbAsset = NewCombo(), cmbCombi = NewCombo(), cmbDirection = NewCombo();
