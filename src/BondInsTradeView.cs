@@ -708,7 +708,7 @@ namespace BRITEREX.Menu.Trade.BondInsTrade
                 // The remaining instruction amount drops by the quantity just entrusted, with the
                 // subtraction done in decimal before truncating back to long. For example, 1,000
                 // remaining with 300 entrusted leaves 700.
-                orderTradePanel1.InsRemainAmount = (long)((decimal)orderTradePanel1.InsRemainAmount - orderTradePanel1.OrderInput.EntrustNum);
+                orderTradePanel1.InsRemainAmount = (long)(orderTradePanel1.InsRemainAmount - orderTradePanel1.OrderInput.EntrustNum);
                 assetFund.Refresh();
                 orderTradePanel1.ResetOrderView(true, false);
             }
